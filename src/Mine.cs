@@ -9,7 +9,7 @@ public class Mine : Weapon
 	
 	public Mine()
 	{
-		new Mine(RarityType.Common);
+		_minePrefab = AbilityContainer.instance.getAbilityParticle(2);
 	}
 	
 	public Mine(RarityType rarity)

@@ -28,7 +28,7 @@ public class GameStateMachine : MonoBehaviour
 	
 	public virtual void Start()
 	{
-		setstate_running();
+		setstate_loading();
 	}
 	
 	public virtual void setstate_running()

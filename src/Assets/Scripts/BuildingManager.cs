@@ -237,6 +237,16 @@ public class BuildingManager : MonoBehaviour
     public virtual bool getNameIsPlural() { return _nameIsPlural; }
     public virtual Color getColor() { return BuildingColor; }
 
+    // A plain building has no stock; stores override these
+    public virtual Item[] getInventory() { return null; }
+    public virtual bool AddItem(Item item) { return false; }
+    public virtual bool AddItem(Item item, ItemPosition ItemLastPosition) { return false; }
+    public virtual Item PickUpItem(int index) { return null; }
+    public virtual void RemoveItemAtIndex(int index) { }
+    // Sent to whatever building the player clicks
+    public virtual void OpenStore() { }
+    protected virtual void RandomNameAndType() { RandomName(); }
+
     protected virtual void DropLoot()
     {
         var minNumberOfPowerups = Mathf.Max(LootLevel / 40, 1);

@@ -12,7 +12,7 @@ public class Item
 	    _affixes = new Hashtable();
 	    DetermineValue();
 	}
-    public Item(Hashtable hash, ItemSlot slot)
+    public Item(Hashtable hash, EquipmentSlot slot)
 	{
         _affixes = hash;
         DetermineValue();
@@ -109,6 +109,7 @@ public class Item
 
 	    return y.getValue() - x.getValue();
 	}
+	public static int ItemComparison(object x, object y) {	return ItemComparison((Item)x, (Item)y);	}
 	
 	
 	
@@ -243,4 +244,5 @@ public class Item
 	public virtual void ButtonUp() {}
 	public virtual int DeactivateTimer() {	return 0;	}
 	public virtual void Deactivate() {	}
+	public virtual void Main() {}
 }

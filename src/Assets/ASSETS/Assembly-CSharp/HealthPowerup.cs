@@ -21,7 +21,7 @@ public class HealthPowerup : Powerup
 	/// <summary>
 	/// Dispenses to powerup to the Player.
 	/// </summary>
-	protected override void DispensePowerup () {
+	public override void DispensePowerup () {
 		if (this.InventoryControl.IsFullHealth()) return;
 
 		SoundManager.PlayClipAtPoint(PrefabContainer.instance.getCoinSound(), transform.position);

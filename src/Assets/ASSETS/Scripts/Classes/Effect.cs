@@ -90,4 +90,39 @@ public class Effect : MonoBehaviour
 	{
 		return string.Empty;
 	}
+	// What the kinds of effect (mines, acid pools) fill in
+	public virtual void Awake()
+	{
+	}
+	public virtual void FixedUpdate()
+	{
+	}
+	public virtual void OnTriggerEnter(Collider other)
+	{
+	}
+	public virtual void OnDrawGizmos()
+	{
+	}
+	public virtual void SetColor(Color value)
+	{
+		_color = value;
+	}
+	public virtual void SetTriggerRadius(float radius)
+	{
+	}
+	public virtual void SetupMine(DamagePacket damage, Color col, float duration, int ram)
+	{
+	}
+	public virtual void Explode()
+	{
+	}
+	protected virtual void UpdateSphere()
+	{
+	}
+	protected virtual void TryKnockback(Collider other)
+	{
+	}
+	protected virtual void TryDamage()
+	{
+	}
 }

@@ -1,0 +1,8 @@
+public enum AbilitySlot
+{
+	One,
+	Two,
+	Three,
+	Four,
+	Five
+}

@@ -1,0 +1,6 @@
+public enum EnemyAffixes
+{
+	BubbleShield,
+	Minelayer,
+	AcidSpitter
+}

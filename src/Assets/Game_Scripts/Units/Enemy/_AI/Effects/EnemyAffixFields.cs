@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public partial class EnemyAffix
+{
+	protected EnemyAI Enemy;
+}

@@ -1,0 +1,6 @@
+public enum BuildingState
+{
+	Idle,
+	BeingHacked,
+	Dead
+}

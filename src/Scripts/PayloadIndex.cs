@@ -1,0 +1,8 @@
+public enum PayloadIndex
+{
+	Laser,
+	LasgunLaser,
+	Missile,
+	PlasmaBall,
+	GreenLaser
+}

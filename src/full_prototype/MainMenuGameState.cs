@@ -1,0 +1,8 @@
+public enum MainMenuGameState
+{
+	Main,
+	Options,
+	Load,
+	Readme,
+	About
+}

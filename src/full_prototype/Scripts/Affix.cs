@@ -1,0 +1,21 @@
+public enum Affix
+{
+	WeaponDamageFlat,
+	WeaponDamagePercentage,
+	AttackSpeed,
+	WeaponRange,
+	CritChance,
+	CritMultiplier,
+	Accuracy,
+	ChanceToPierce,
+	Knockback,
+	Homing,
+	Drunk,
+	HackSpeed,
+	HackRange,
+	RAM,
+	FasterRAMReturn,
+	MaxHealth,
+	MovementSpeed,
+	LootFind
+}

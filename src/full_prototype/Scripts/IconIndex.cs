@@ -1,0 +1,9 @@
+public enum IconIndex
+{
+	Laser,
+	Missile,
+	PlasmaBall,
+	Mine,
+	Icebreaker,
+	Mod
+}

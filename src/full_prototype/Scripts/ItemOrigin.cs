@@ -1,0 +1,7 @@
+public enum ItemOrigin
+{
+	Equipment,
+	Inventory,
+	Store,
+	Buyback
+}

@@ -1,0 +1,9 @@
+public enum RarityType
+{
+	Common,
+	Uncommon,
+	Rare,
+	Set,
+	Unique,
+	Any
+}
