@@ -29,9 +29,9 @@ public static class Commands
 			case "hold": Set(rest, true); break;
 			case "release": Set(rest, false); break;
 			case "mouse": Input.SetMousePosition(F(w[1]), F(w[2])); break;
-			case "click": Click(0, "Fire1", w, null); break;
-			case "rclick": Click(1, "Fire2", w, null); break;
-			case "shiftclick": Click(0, "Fire1", w, "LeftShift"); break;
+			case "click": Click("Fire1", w, null); break;
+			case "rclick": Click("Fire2", w, null); break;
+			case "shiftclick": Click("Fire1", w, "LeftShift"); break;
 			case "drag": Drag(F(w[1]), F(w[2]), F(w[3]), F(w[4])); break;
 			case "goto": Goto(F(w[1]), F(w[2])); break;
 			case "aim": Aim(new Vector3(F(w[1]), F(w[2]), F(w[3]))); break;
@@ -58,14 +58,17 @@ public static class Commands
 		if (KeyButtons.TryGetValue(name, out button))
 			name = button;
 		else if (name.Length == 1 || Enum.IsDefined(typeof(KeyCode), name))
+		{
+			if (held && name.Length == 1) Host.Output("No button for key " + name);
 			return;
+		}
 		Input.SetButton(name, held);
 		if (name == "Fire1" || name == "Fire2")
 			Input.SetMouseButton(name == "Fire1" ? 0 : 1, held);
 	}
 
 	// The mouse button goes down at (x, y) for a frame and up the next, with its Fire button.
-	static void Click(int mouseButton, string button, string[] w, string key)
+	static void Click(string button, string[] w, string key)
 	{
 		Input.SetMousePosition(F(w[1]), F(w[2]));
 		if (key != null) Set(key, true);
@@ -115,13 +118,14 @@ public static class Commands
 	// The scene's categories, whose children are the world's things.
 	static readonly string[] Categories = { "Buildings", "Temporary Objects", "EnemySpawner", "TerrainManager" };
 
-	// The scene's root objects and the things in its categories within 150 m of the player, nearest first,
-	// with a server's name; more than five alike are counted on one line.
+	// The visible things within 150 m of the player, nearest first: root objects and the things in the scene's
+	// categories, with a server's name; more than five alike are counted on one line.
 	static void World()
 	{
 		Vector3 at = Player().transform.position;
 		var near = UnityEngine.Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>()
-			.Where(t => (t.parent == null || (t.parent.parent == null && Categories.Contains(t.parent.name))) && Vector3.Distance(t.position, at) <= 150)
+			.Where(t => t.parent == null ? !Categories.Contains(t.name) : t.parent.parent == null && Categories.Contains(t.parent.name))
+			.Where(t => Vector3.Distance(t.position, at) <= 150 && (t.GetComponentInChildren(typeof(Renderer)) || t.GetComponentInChildren(typeof(Collider))))
 			.OrderBy(t => Vector3.Distance(t.position, at));
 		foreach (var group in near.GroupBy(Label))
 		{

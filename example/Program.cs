@@ -17,14 +17,14 @@ public static class Program
 		}
 		TextReader input = file != null ? File.OpenText(file) : Console.In;
 		bool echo = file != null || Console.IsInputRedirected;
-		Host.Output = Console.WriteLine;
 		Scenes.Install(Path.GetFullPath(prefs));
 		Host.Load("MainMenu");
 		string line;
 		while (!Host.QuitRequested && (line = input.ReadLine()) != null)
 		{
 			if (echo && line.Trim() != "") Console.WriteLine("> " + line.Trim());
-			Commands.Run(line);
+			try { Commands.Run(line); }
+			catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException) { Console.WriteLine("Bad command: " + line); }
 		}
 	}
 }

@@ -6,7 +6,7 @@ using UnityEngine;
 public static class Scenes
 {
 	// One-call setup: Application.LoadLevel builds through Build, PlayerPrefs live in prefsFile (null: memory only).
-	public static void Install(string prefsFile)
+	public static void Install(string prefsFile = null)
 	{
 		Host.LoadScene = Build;
 		PlayerPrefs.FilePath = prefsFile;
@@ -111,7 +111,7 @@ public static class Scenes
 		GameObject mine = Mine("Mine", explosion);
 		GameObject spiderMine = Mine("SpiderMine", explosion);
 		AbilityContainer abilities = new GameObject("AbilityContainer").AddComponent<AbilityContainer>();
-		abilities.AbilityParticles = new[] { prefabs.Heal, crawler, mine, spiderMine };
+		abilities.AbilityParticles = new[] { null, null, mine, spiderMine };
 
 		EffectContainer effects = new GameObject("EffectContainer").AddComponent<EffectContainer>();
 		GameObject inAir = Prefab("AcidProjectile");
@@ -132,7 +132,7 @@ public static class Scenes
 		spawner.SpawnIndicator = Prefab("SpawnIndicator");
 		spawner.SpawnIndicator.AddComponent<MeshRenderer>();
 		EnemyAffixManager affixes = new GameObject("EnemyAffixManager").AddComponent<EnemyAffixManager>();
-		affixes.Affixes = new[] { Affix<BubbleShield>("BubbleShield"), Affix<Minelayer>("Minelayer", "Sphere", "Cube"), Affix<AcidSpitter>("AcidSpitter", "Sphere") };
+		affixes.Affixes = new[] { Affix<BubbleShield>("BubbleShield", null), Affix<Minelayer>("Minelayer", "Cube", "Sphere"), Affix<AcidSpitter>("AcidSpitter", "Sphere") };
 		new GameObject("SpawnManager").AddComponent<SpawnManager>();
 
 		GameObject spawnPoint = Prefab("SpawnPoint");
@@ -205,25 +205,25 @@ public static class Scenes
 	// The crawler: a spider that walks, leaps at its target and dies by its animations' events.
 	static GameObject Crawler(GameObject deathParticle)
 	{
-		GameObject crawler = Enemy("Cyberweb Crawler", deathParticle);
+		GameObject crawler = Enemy("Cyberweb Crawler");
 		Animation anim = crawler.AddComponent<Animation>();
 		Walking(anim, "walk");
 		anim.AddClip(new AnimationClip { name = "idle", length = 1, wrapMode = WrapMode.Loop }, "idle");
 		anim.AddClip(Clip("attack_leap", 1, "Attack", 0.5f), "attack_leap");
 		anim.AddClip(Clip("death", 1, "Die", 1), "death");
-		crawler.AddComponent<EnemyAI>().Animate = true;
+		crawler.AddComponent<EnemyAI>();
 		return Wire(crawler, deathParticle);
 	}
 
 	static GameObject Aimbot(GameObject deathParticle)
 	{
-		GameObject aimbot = Enemy("Aimbot", deathParticle);
+		GameObject aimbot = Enemy("Aimbot");
 		aimbot.GetComponent<CharacterController>().height = 4;
 		aimbot.AddComponent<RangedEnemyAI>().Animate = false;
 		return Wire(aimbot, deathParticle);
 	}
 
-	static GameObject Enemy(string name, GameObject deathParticle)
+	static GameObject Enemy(string name)
 	{
 		GameObject enemy = Prefab(name);
 		enemy.tag = "Enemy";
@@ -259,13 +259,18 @@ public static class Scenes
 		return clip;
 	}
 
-	static GameObject Affix<T>(string name, params string[] children) where T : EnemyAffix
+	// An enemy's affix; a hit box child lets shots wear down its HealthManager.
+	static GameObject Affix<T>(string name, string hitBox, params string[] children) where T : EnemyAffix
 	{
 		GameObject affix = Prefab(name);
 		affix.AddComponent<MeshRenderer>();
 		foreach (string child in children)
 			Child(child, affix).AddComponent<MeshRenderer>();
-		affix.AddComponent<HealthManager>();
+		if (hitBox != null)
+		{
+			Cube(hitBox, affix, 0, 1.2f, 0, 0.5f, 0.5f, 0.5f);
+			affix.AddComponent<HealthManager>();
+		}
 		affix.AddComponent<T>();
 		return affix;
 	}

@@ -26,11 +26,8 @@ namespace UnityEngine
 	{
 		internal AnimationClip clip;
 		internal bool playing;
-		public float time, speed = 1;
-		public WrapMode wrapMode;
-
-		public string name { get { return clip.name; } }
-		public float length { get { return clip.length; } }
+		internal float time;
+		public float speed = 1;
 	}
 
 	public class Animation : Behaviour
@@ -53,14 +50,10 @@ namespace UnityEngine
 
 		Dictionary<string, AnimationState> States
 		{
-			get { return states ?? (states = clips.ToDictionary(c => c.name, c => new AnimationState { clip = c, wrapMode = c.wrapMode })); }
+			get { return states ?? (states = clips.ToDictionary(c => c.name, c => new AnimationState { clip = c })); }
 		}
 
 		public AnimationState this[string name] { get { return States.TryGetValue(name, out AnimationState s) ? s : null; } }
-
-		public bool isPlaying { get { return States.Values.Any(s => s.playing); } }
-
-		public bool IsPlaying(string name) { return this[name]?.playing == true; }
 
 		// Plays the clip and stops the others; a clip already playing goes on.
 		public bool Play(string name)
@@ -79,16 +72,10 @@ namespace UnityEngine
 			return true;
 		}
 
-		public void Stop()
-		{
-			foreach (AnimationState s in States.Values)
-				s.playing = false;
-		}
-
 		// Each frame: playing clips move on, and the events whose time was reached are sent.
 		internal static void Advance()
 		{
-			foreach (Animation a in Scene.Live(typeof(Animation)).Cast<Animation>().ToArray())
+			foreach (Animation a in Scene.Live<Animation>(typeof(Animation)))
 				if (a.enabled && a.states != null)
 					foreach (AnimationState s in a.states.Values.Where(s => s.playing).ToArray())
 						a.Run(s, Time.deltaTime * s.speed);
@@ -98,7 +85,7 @@ namespace UnityEngine
 		{
 			float from = s.time, to = s.time + dt, len = s.clip.length;
 			s.time = to;
-			bool loop = s.wrapMode == WrapMode.Loop && len > 0;
+			bool loop = s.clip.wrapMode == WrapMode.Loop && len > 0;
 			bool ends = !loop && to >= len && from < len;
 			List<string> due = new List<string>();
 			for (int cycle = loop ? (int)(from / len) : 0; cycle <= (loop ? (int)(to / len) : 0); cycle++)
@@ -108,7 +95,7 @@ namespace UnityEngine
 					if (t >= from && (t < to || (ends && t <= len)))
 						due.Add(e.functionName);
 				}
-			if (!loop && to >= len && s.wrapMode != WrapMode.ClampForever)
+			if (!loop && to >= len && s.clip.wrapMode != WrapMode.ClampForever)
 				s.playing = false;
 			foreach (string f in due)
 				if (!destroyed && !Messages.Send(gameObject, f, null))

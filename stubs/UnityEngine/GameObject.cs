@@ -24,11 +24,10 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return ownTransform; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return activeSelfFlag; } }
 		public bool activeInHierarchy { get { return activeSelfFlag && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 		public bool active { get { return activeSelf; } set { SetActive(value); } }
-		internal bool inScene { get { return !destroyed && !transform.root.gameObject.prefab; } }
+		internal bool inScene { get { return !destroyed && !prefab && (transform.parent == null || transform.parent.gameObject.inScene); } }
 
 		public void SetActive(bool value)
 		{
@@ -63,22 +62,18 @@ namespace UnityEngine
 		public Component GetComponent(string type) { return components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type); }
 		public Component[] GetComponents(Type type) { return components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray(); }
 
-		public Component GetComponentInChildren(Type type) { return Tree(false).Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null); }
+		public Component GetComponentInChildren(Type type) { return Tree().Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null); }
 
-		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
+		public Component[] GetComponentsInChildren(Type type) { return Tree().SelectMany(g => g.GetComponents(type)).ToArray(); }
 
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return Tree(includeInactive).SelectMany(g => g.GetComponents(type)).ToArray(); }
-
-		public T[] GetComponentsInChildren<T>() where T : Component { return GetComponentsInChildren(typeof(T)).Cast<T>().ToArray(); }
-
-		// This object and its descendants, depth first (active ones only unless asked).
-		internal IEnumerable<GameObject> Tree(bool includeInactive)
+		// This object and its active descendants, depth first.
+		internal IEnumerable<GameObject> Tree()
 		{
-			if (!includeInactive && !activeInHierarchy)
+			if (!activeInHierarchy)
 				yield break;
 			yield return this;
 			foreach (Transform child in transform.children.ToArray())
-				foreach (GameObject g in child.gameObject.Tree(includeInactive))
+				foreach (GameObject g in child.gameObject.Tree())
 					yield return g;
 		}
 

@@ -54,8 +54,8 @@ namespace UnityEngine
 				go.transform.root.gameObject.keep = true;
 		}
 
-		public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
+		public static Object FindObjectOfType(Type type) { return Scene.Live<Object>(type).FirstOrDefault(); }
 
-		public static Object[] FindObjectsOfType(Type type) { return Scene.Live(type).ToArray(); }
+		public static Object[] FindObjectsOfType(Type type) { return Scene.Live<Object>(type).ToArray(); }
 	}
 }

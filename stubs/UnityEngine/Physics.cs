@@ -12,7 +12,7 @@ namespace UnityEngine
 		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
 		// Enabled colliders of active scene objects.
-		internal static Collider[] All() { return Scene.Live(typeof(Collider)).Cast<Collider>().Where(c => c.enabled).ToArray(); }
+		internal static List<Collider> All() { return Scene.Live<Collider>(typeof(Collider)).FindAll(c => c.enabled); }
 
 		internal static bool Ignored(Collider a, Collider b) { return ignored.Contains((a, b)) || ignored.Contains((b, a)); }
 
@@ -47,7 +47,7 @@ namespace UnityEngine
 		// After the fixed step: OnTriggerEnter to both sides when a collider of another object tree first overlaps a trigger.
 		internal static void Step()
 		{
-			Collider[] all = All();
+			List<Collider> all = All();
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			foreach (Collider t in all.Where(c => c.isTrigger))
 				foreach (Collider o in all)
@@ -96,7 +96,6 @@ namespace UnityEngine
 		public int value;
 
 		public static implicit operator LayerMask(int mask) { return new LayerMask { value = mask }; }
-		public static implicit operator int(LayerMask mask) { return mask.value; }
 	}
 
 	// Every collider is a world box, or a sphere where Sphere says so.
@@ -241,7 +240,9 @@ namespace UnityEngine
 			if (!enabled)
 				return;
 			Vector3 start = transform.position;
-			Collider[] solid = Physics.All().Where(c => !c.isTrigger && c != this && !Physics.Ignored(this, c) && !c.transform.IsChildOf(transform)).ToArray();
+			Bounds reach = bounds;
+			reach.extents += new Vector3(Math.Abs(motion.x), Math.Abs(motion.y), Math.Abs(motion.z));
+			Collider[] solid = Physics.All().Where(c => !c.isTrigger && c != this && reach.Intersects(c.bounds) && !Physics.Ignored(this, c) && !c.transform.IsChildOf(transform)).ToArray();
 			HashSet<Collider> inside = new HashSet<Collider>(solid.Where(Overlaps));
 			isGrounded = false;
 			Step(new Vector3(motion.x, 0, 0), solid, inside);

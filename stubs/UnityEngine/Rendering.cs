@@ -49,8 +49,6 @@ namespace UnityEngine
 		Material shared;
 		[System.NonSerialized] bool own;
 
-		public Material sharedMaterial { get { return shared; } set { shared = value; own = false; } }
-
 		// Like Unity, the first use of material gives this renderer its own copy (of the default one if none).
 		public Material material
 		{

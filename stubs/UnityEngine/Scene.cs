@@ -13,13 +13,28 @@ namespace UnityEngine
 		static readonly List<(Object obj, float at)> doomed = new List<(Object, float)>();
 
 		// Active GameObjects of the scene (not prefabs).
-		internal static GameObject[] Live() { return objects.Where(g => g.inScene && g.activeInHierarchy).ToArray(); }
-
-		internal static IEnumerable<Object> Live(Type type)
+		internal static List<GameObject> Live()
 		{
-			if (type == typeof(GameObject))
-				return Live();
-			return Live().SelectMany(g => g.components).Where(c => !c.destroyed && type.IsInstanceOfType(c));
+			List<GameObject> list = new List<GameObject>();
+			foreach (GameObject g in objects)
+				if (g.inScene && g.activeInHierarchy)
+					list.Add(g);
+			return list;
+		}
+
+		internal static List<T> Live<T>(Type type) where T : Object
+		{
+			List<T> list = new List<T>();
+			foreach (GameObject g in objects)
+				if (g.inScene && g.activeInHierarchy)
+				{
+					if (type.IsInstanceOfType(g))
+						list.Add((T)(Object)g);
+					foreach (Component c in g.components)
+						if (!c.destroyed && type.IsInstanceOfType(c))
+							list.Add((T)(Object)c);
+				}
+			return list;
 		}
 
 		// Awoken behaviours of active scene objects (enabled ones only if asked), for the frame's messages.
@@ -46,7 +61,7 @@ namespace UnityEngine
 		{
 			if (loading)
 				return;
-			foreach (GameObject o in g.Tree(false))
+			foreach (GameObject o in g.Tree())
 				foreach (Component c in o.components.ToArray())
 					Awake(c);
 		}

@@ -9,8 +9,9 @@ using System.Runtime.CompilerServices;
 using UnityEngine;
 
 // Saves the [SerializeAll] components of a GameObject tree as bytes and puts them back on the scene's objects.
-// Every field is written with its value's real type, so Items of any kind, Hashtables and arrays come back as they were;
-// references to engine objects and delegates are left out and keep their values in the scene.
+// Every field is written with its value's real type, so Items of any kind, Hashtables and arrays come back as they were.
+// References to objects and components inside the tree are kept by path and point at the loaded tree's ones;
+// other references to engine objects, and delegates, are left out and keep their values in the scene.
 public static class LevelSerializer
 {
 	const string Magic = "BlackIce.LevelSerializer.1";
@@ -22,7 +23,7 @@ public static class LevelSerializer
 		MemoryStream stream = new MemoryStream();
 		using (BinaryWriter w = new BinaryWriter(stream))
 		{
-			Writer writer = new Writer { w = w };
+			Writer writer = new Writer { w = w, root = rootOfTree.transform };
 			w.Write(Magic);
 			w.Write(rootOfTree.name);
 			w.Write(saved.Count);
@@ -41,11 +42,11 @@ public static class LevelSerializer
 	{
 		using (BinaryReader r = new BinaryReader(new MemoryStream(data)))
 		{
-			Reader reader = new Reader { r = r };
 			if (r.ReadString() != Magic) throw new InvalidDataException("Not a saved object tree");
 			string rootName = r.ReadString();
 			GameObject root = GameObject.Find(rootName);
 			if (root == null) throw new InvalidOperationException("No object named " + rootName + " to load into");
+			Reader reader = new Reader { r = r, root = root.transform };
 			int count = r.ReadInt32();
 			for (int i = 0; i < count; i++)
 			{
@@ -87,17 +88,31 @@ public static class LevelSerializer
 
 	static string Key(FieldInfo f) { return f.DeclaringType.FullName + ":" + f.Name; }
 
+	// Fields never saved: delegates, pointers and arrays of engine objects (the scene's own lists of prefabs and the like).
 	static bool Skipped(Type t)
 	{
-		if (t.IsArray) return Skipped(t.GetElementType());
-		return typeof(UnityEngine.Object).IsAssignableFrom(t) || typeof(Delegate).IsAssignableFrom(t) || t.IsPointer || t == typeof(IntPtr);
+		if (t.IsArray) return Engine(t.GetElementType()) || Skipped(t.GetElementType());
+		return typeof(Delegate).IsAssignableFrom(t) || t.IsPointer || t == typeof(IntPtr);
 	}
 
-	enum Tag : byte { Null, Ref, Enum, Primitive, Array, Dictionary, List, Object }
+	static bool Engine(Type t) { return typeof(UnityEngine.Object).IsAssignableFrom(t); }
+
+	// The path from root to an object or component inside its tree ("" for root itself); null when outside or destroyed.
+	static string PathInTree(object o, Transform root)
+	{
+		Transform t = o is Component && (Component)o != null ? ((Component)o).transform : o is GameObject && (GameObject)o != null ? ((GameObject)o).transform : null;
+		if (t == null || !t.IsChildOf(root)) return null;
+		string path = "";
+		for (; t != root; t = t.parent) path = path.Length == 0 ? t.name : t.name + "/" + path;
+		return path;
+	}
+
+	enum Tag : byte { Null, Ref, Enum, Primitive, Array, Dictionary, List, Object, Link }
 
 	class Writer
 	{
 		public BinaryWriter w;
+		public Transform root;
 		Dictionary<object, int> ids = new Dictionary<object, int>(ReferenceEqualityComparer.Instance);
 
 		public void WriteFields(object o)
@@ -107,7 +122,8 @@ public static class LevelSerializer
 			foreach (FieldInfo f in fields)
 			{
 				object v = f.GetValue(o);
-				if (v == null || !Skipped(v.GetType())) kept.Add(new KeyValuePair<FieldInfo, object>(f, v));
+				if (v is Delegate || (v is UnityEngine.Object || Engine(f.FieldType)) && PathInTree(v, root) == null) continue;
+				kept.Add(new KeyValuePair<FieldInfo, object>(f, v));
 			}
 			w.Write(kept.Count);
 			foreach (KeyValuePair<FieldInfo, object> f in kept)
@@ -119,7 +135,12 @@ public static class LevelSerializer
 
 		void Write(object v)
 		{
-			if (v == null || Skipped(v.GetType())) { w.Write((byte)Tag.Null); return; }
+			if (v is UnityEngine.Object && PathInTree(v, root) != null)
+			{
+				w.Write((byte)Tag.Link); w.Write(PathInTree(v, root)); w.Write(v.GetType().AssemblyQualifiedName);
+				return;
+			}
+			if (v == null || v is UnityEngine.Object || v is Delegate) { w.Write((byte)Tag.Null); return; }
 			Type t = v.GetType();
 			int id;
 			if (!t.IsValueType && ids.TryGetValue(v, out id)) { w.Write((byte)Tag.Ref); w.Write(id); return; }
@@ -163,6 +184,7 @@ public static class LevelSerializer
 	class Reader
 	{
 		public BinaryReader r;
+		public Transform root;
 		List<object> objects = new List<object>();
 
 		// Sets the saved fields on o (when o is null the values are read and dropped).
@@ -176,7 +198,7 @@ public static class LevelSerializer
 				string key = r.ReadString();
 				object v = Read();
 				FieldInfo f;
-				if (o != null && fields.TryGetValue(key, out f)) f.SetValue(o, v);
+				if (o != null && fields.TryGetValue(key, out f) && (v != null || !Engine(f.FieldType))) f.SetValue(o, v);
 			}
 		}
 
@@ -187,6 +209,14 @@ public static class LevelSerializer
 				case Tag.Null: return null;
 				case Tag.Ref: return objects[r.ReadInt32()];
 				case Tag.Enum: return Enum.ToObject(Type.GetType(r.ReadString(), true), r.ReadInt64());
+				case Tag.Link:
+					{
+						string path = r.ReadString();
+						Transform t = path.Length == 0 ? root : root.Find(path);
+						Type type = Type.GetType(r.ReadString(), true);
+						if (t == null) return null;
+						return type == typeof(GameObject) ? (object)t.gameObject : t.gameObject.GetComponent(type);
+					}
 				case Tag.Primitive:
 					TypeCode code = (TypeCode)r.ReadByte();
 					return Convert.ChangeType(r.ReadString(), code, CultureInfo.InvariantCulture);

@@ -13,7 +13,7 @@ public class LootCubeManager : Powerup
 	private int Credits = 1;
 	private Item item;
 	
-	public override void Start () {
+	public virtual void Awake () {
 		this.Randomize(1);
 		this._name = "Loot Cube";
 	}

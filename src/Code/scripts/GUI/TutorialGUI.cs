@@ -77,11 +77,11 @@ public class TutorialGUI : MonoBehaviour
 			case 1:
 				return "Now jack in.  WASD will move you.  Use the mouse to look around.";
 			case 2:
-				return "All around you are servers that you can hack. The bigger, the higher security - so try to find a small one, get close, and right click on it.";
+				return "Look for a small server to hack (just get close and right click it).";
 			case 3:
-				return "The server is launching Black Ice to defend itself! Shoot at them to disable them.";
+				return "The servers will protect themselves by sending out Black Ice - lethal countermeasures - to kill you.  Shoot at them to disable them.";
 			default:
-				return "Congratulations! You've grown stronger! Press T to spend your talent points.";
+				return "You've hacked a server, and you may learn a few tricks.  Try pressing T to open your talents.  One last catch - there are no refunds.";
 		}
 	}
 	
