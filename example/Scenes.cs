@@ -49,7 +49,8 @@ public static class Scenes
 		GameObject player = Obj("Player", null, 0, 1, 0);
 		player.tag = "Player";
 		player.AddComponent<CharacterController>();
-		player.AddComponent<CharacterMotor>();
+		CharacterMotor motor = player.AddComponent<CharacterMotor>();
+		motor.movement.maxForwardSpeed = motor.movement.maxSidewaysSpeed = motor.movement.maxBackwardsSpeed = 6;
 		player.AddComponent<AudioSource>();
 		player.AddComponent<InventoryControl>();
 		player.AddComponent<AbilitiesManager>();
@@ -58,7 +59,9 @@ public static class Scenes
 		gsm.MouseLookScriptX = player.AddComponent<MouseLook>();
 		gsm.MouseLookScriptX.axes = MouseLook.RotationAxes.MouseX;
 		player.AddComponent<FootstepHandler>().FootStepSounds = new[] { Clip("Footstep 1"), Clip("Footstep 2") };
-		Walking(player.AddComponent<Animation>(), "walk");
+		Animation walk = player.AddComponent<Animation>();
+		Walking(walk, "walk");
+		walk.clip = walk.clips[0];
 		GameObject cam = Obj("Main Camera", player, 0, 0.9f, 0);
 		cam.tag = "MainCamera";
 		cam.AddComponent<Camera>();
@@ -66,7 +69,7 @@ public static class Scenes
 		gsm.MouseLookScriptY.axes = MouseLook.RotationAxes.MouseY;
 		cam.AddComponent<CameraOptions>();
 		cam.AddComponent<SoundManager>();
-		Obj("WeaponSlot", cam, 0.4f, -0.3f, 0.6f);
+		Obj("WeaponSlot", cam, 0.3f, -0.3f, 0.3f);
 		GameObject stars = Obj("StarField", cam, 0, 0, 0);
 		stars.AddComponent<ParticleSystem>();
 		stars.AddComponent<MeshRenderer>();
@@ -218,7 +221,8 @@ public static class Scenes
 	static GameObject Aimbot(GameObject deathParticle)
 	{
 		GameObject aimbot = Enemy("Aimbot");
-		aimbot.GetComponent<CharacterController>().height = 4;
+		aimbot.GetComponent<CharacterController>().height = 4.5f;
+		aimbot.GetComponent<CharacterController>().center = new Vector3(0, 2.25f, 0);
 		aimbot.AddComponent<RangedEnemyAI>().Animate = false;
 		return Wire(aimbot, deathParticle);
 	}

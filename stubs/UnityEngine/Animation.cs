@@ -33,7 +33,10 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		public List<AnimationClip> clips = new List<AnimationClip>();
+		public AnimationClip clip;
+		public bool playAutomatically = true;
 		[NonSerialized] Dictionary<string, AnimationState> states;
+		[NonSerialized] bool begun;
 
 		// The clip under that name (a copy named so if it has another name, as Unity does).
 		public void AddClip(AnimationClip clip, string newName)
@@ -72,13 +75,21 @@ namespace UnityEngine
 			return true;
 		}
 
-		// Each frame: playing clips move on, and the events whose time was reached are sent.
+		// Each frame: the default clip starts on the first one if it plays automatically; playing clips move on and send the events reached.
 		internal static void Advance()
 		{
 			foreach (Animation a in Scene.Live<Animation>(typeof(Animation)))
+			{
+				if (a.enabled && !a.begun)
+				{
+					a.begun = true;
+					if (a.playAutomatically && a.clip != null)
+						a.Play(a.clip.name);
+				}
 				if (a.enabled && a.states != null)
 					foreach (AnimationState s in a.states.Values.Where(s => s.playing).ToArray())
 						a.Run(s, Time.deltaTime * s.speed);
+			}
 		}
 
 		void Run(AnimationState s, float dt)

@@ -83,6 +83,7 @@ namespace UnityEngine
 			GUI.Reset();
 			PlayerPrefs.Clear();
 			AudioSource.Played.Clear();
+			AudioSource.PlayedVolumes.Clear();
 			Application.Clear();
 			Physics.Clear();
 			Screen.lockCursor = false;

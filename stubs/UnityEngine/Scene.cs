@@ -26,7 +26,7 @@ namespace UnityEngine
 		{
 			List<T> list = new List<T>();
 			foreach (GameObject g in objects)
-				if (g.inScene && g.activeInHierarchy)
+				if ((type.IsInstanceOfType(g) || g.components.Exists(type.IsInstanceOfType)) && g.inScene && g.activeInHierarchy)
 				{
 					if (type.IsInstanceOfType(g))
 						list.Add((T)(Object)g);
@@ -42,7 +42,7 @@ namespace UnityEngine
 		{
 			List<MonoBehaviour> list = new List<MonoBehaviour>();
 			foreach (GameObject g in objects.ToArray())
-				if (g.inScene && g.activeInHierarchy)
+				if (g.components.Exists(c => c is MonoBehaviour) && g.inScene && g.activeInHierarchy)
 					foreach (Component c in g.components)
 						if (c is MonoBehaviour m && m.awoken && (m.enabled || !enabledOnly))
 							list.Add(m);
