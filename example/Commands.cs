@@ -92,7 +92,7 @@ public static class Commands
 		Frames(1);
 	}
 
-	static GameObject Player() { return GameObject.FindWithTag("Player"); }
+	static GameObject Player() { return GameObject.Find("Player"); }
 
 	// Puts the player at (x, z), standing on the ground.
 	static void Goto(float x, float z)

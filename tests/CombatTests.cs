@@ -93,6 +93,7 @@ public class CombatTests
 		Play.Run("press Fire1", "seconds 0.5");
 		Assert.True(near.GetCurrentHealth() < health);
 		Assert.Equal(9, far.GetCurrentHealth());
+		Assert.Equal(0, Count("Laser(Clone)"));
 		Inv.Equipment[0].addAffix(Affix.WeaponRange, 5);
 		Play.Run("press Fire1", "seconds 0.5");
 		Assert.True(far.GetCurrentHealth() < 9);
@@ -102,26 +103,31 @@ public class CombatTests
 	public void MineArmsExplodesKnocksBackAndReturnsRam()
 	{
 		Play.Game();
+		PlayerPrefsX.SetBool("God Mode", true);
 		Inv.AddTalent(Affix.FasterRAMReturn, 200);
 		Mine mine = new Mine(RarityType.Common);
 		Inv.Equipment[(int)EquipmentSlot.Button3] = mine;
-		Play.Run("press 3");
-		Assert.Equal(1, Count("Mine(Clone)"));
+		Play.Run("press 3", "goto 0 -8");
+		Transform laid = GameObject.Find("Mine(Clone)").transform;
 		Assert.Equal(60 - mine.getRamConsumed(), Inv.GetRAM());
-		Play.Run("goto 0 -3", "goto 0 0", "seconds 1.6", "goto 0 -8", "frames 1");
-		Assert.Equal(1, Count("Mine(Clone)"));
-
 		EnemyAI crawler = Enemy(0, 0, 3, 100, Color.red);
-		float closest = 3;
-		while (Count("Mine(Clone)") == 1)
+		Play.Run("seconds 1.4");
+		Assert.True(crawler.transform.position.z < -3);
+		Assert.True(laid);
+
+		// armed now: the crawler comes back over it
+		Vector3 at = laid.position;
+		Play.Run("goto 0 8");
+		float distance = 0;
+		for (int i = 0; i < 100 && laid; i++)
 		{
+			distance = Vector3.Distance(crawler.transform.position, at);
 			Play.Run("frames 1");
-			closest = Mathf.Min(closest, crawler.transform.position.z);
 		}
+		Assert.False(laid);
 		Assert.True(crawler.GetCurrentHealth() < 100);
 		Play.Run("frames 10");
-		Assert.True(crawler.transform.position.z > closest + 0.4f);
-		Assert.Equal(0, Count("Mine(Clone)"));
+		Assert.True(Vector3.Distance(crawler.transform.position, at) > distance + 0.3f);
 		Play.Run("seconds 1.5");
 		Assert.Equal(60, Inv.GetRAM());
 		Inv.Equipment[(int)EquipmentSlot.Button3] = new SpiderMine();

@@ -13,23 +13,9 @@ public class ScreenTests
 			.Select(e => (int)e.Rect.center.x + " " + (int)e.Rect.center.y).ToList();
 	}
 
-	// Clicks the element drawn with exactly this text; the next frame shows what it did.
-	public static void Click(string text)
-	{
-		Rect r = GUI.Drawn.Find(e => e.Text == text).Rect;
-		Play.Run("click " + (int)r.center.x + " " + (int)r.center.y, "frames 1");
-	}
-
 	static bool Label(string text)
 	{
 		return GUI.Drawn.Exists(e => e.Kind == "Label" && e.Text == text);
-	}
-
-	static Mod ModWith(Affix affix, float value)
-	{
-		Mod mod = new Mod(RarityType.Rare);
-		mod.addAffix(affix, value);
-		return mod;
 	}
 
 	[Fact]
@@ -70,7 +56,7 @@ public class ScreenTests
 		Assert.Equal(GameState.Leveling, GameStateMachine.instance.getstate());
 		Play.Run("press I", "frames 1");
 		Assert.Equal(GameState.Inventory, GameStateMachine.instance.getstate());
-		Click("Return");
+		Play.Choose("Return");
 		Assert.Equal(GameState.Running, GameStateMachine.instance.getstate());
 		Assert.False(Play.Logged("Exception"));
 	}
@@ -80,7 +66,8 @@ public class ScreenTests
 	{
 		Play.Game();
 		InventoryControl inv = Play.Inventory;
-		Mod heart = ModWith(Affix.MaxHealth, 50);
+		Mod heart = new Mod(RarityType.Rare);
+		heart.addAffix(Affix.MaxHealth, 50);
 		inv.PickupItem(heart);
 		Play.Run("press I");
 		List<string> slots = Slots("Deck");
@@ -116,13 +103,13 @@ public class ScreenTests
 		Play.Run("press I");
 		List<string> slots = Slots("Deck");
 
-		Click("Delete Items");
+		Play.Choose("Delete Items");
 		Play.Run("click " + slots[9 + 1]);
-		Click("Deleting! Click to return");
+		Play.Choose("Deleting! Click to return");
 		Play.Run("click " + slots[9 + 2]);
 		Assert.Equal(new[] { common, null, cheapRare, unique, dearRare }, inv.MainInventory.Take(5));
 
-		Click("Sort Inventory");
+		Play.Choose("Sort Inventory");
 		Assert.Equal(new[] { unique, dearRare, cheapRare, common, null }, inv.MainInventory.Take(5));
 	}
 
@@ -164,7 +151,7 @@ public class ScreenTests
 		Assert.True(Label("Talent points to spend: 1"));
 		Plus("15 Maximum Health", " + ");
 		Assert.True(Label("Talent points to spend: 0"));
-		Click("Confirm Talents & Return");
+		Play.Choose("Confirm Talents & Return");
 		Assert.Equal(GameState.Running, GameStateMachine.instance.getstate());
 		Assert.Equal(0, inv.GetTalentPoints());
 		Assert.Equal(15f, inv.GetTalent(Affix.MaxHealth));
@@ -199,14 +186,14 @@ public class ScreenTests
 		Assert.Contains("You lost 25 bitcreds.", Play.Shown("You have died.").Text + Play.Shown("You lost").Text);
 		Assert.Null(Play.Shown("New Game"));
 
-		Click("Main Menu");
+		Play.Choose("Main Menu");
 		Assert.NotNull(Play.Shown("Return to Main Menu?"));
-		Click("No");
-		Click("Quit");
+		Play.Choose("No");
+		Play.Choose("Quit");
 		Assert.NotNull(Play.Shown("Quit Game?"));
-		Click("No");
+		Play.Choose("No");
 		Assert.False(Host.QuitRequested);
-		Click("Continue");
+		Play.Choose("Continue");
 		Assert.Equal(GameState.Running, GameStateMachine.instance.getstate());
 		Assert.Equal(new Vector2(1, 1), new Vector2(Play.Player.transform.position.x, Play.Player.transform.position.z));
 		Assert.Equal(100, inv.GetHealth());
@@ -214,8 +201,8 @@ public class ScreenTests
 		inv.Die();
 		Play.Run("frames 1");
 		Assert.Equal(57, inv.GetCredits());
-		Click("Main Menu");
-		Click("Yes");
+		Play.Choose("Main Menu");
+		Play.Choose("Yes");
 		Assert.True(Play.Logged("LoadLevel: MainMenu"));
 	}
 
@@ -227,15 +214,15 @@ public class ScreenTests
 		Play.Inventory.Die();
 		Play.Run("frames 1");
 		Assert.Null(Play.Shown("Continue"));
-		Click("New Game");
+		Play.Choose("New Game");
 		Play.Run("seconds 1");
 		Assert.True(Play.Logged("LoadLevel: main"));
 		Assert.Equal(GameState.Running, GameStateMachine.instance.getstate());
 
 		Play.Inventory.Die();
 		Play.Run("frames 1");
-		Click("Quit");
-		Click("Yes");
+		Play.Choose("Quit");
+		Play.Choose("Yes");
 		Assert.True(Host.QuitRequested);
 	}
 }

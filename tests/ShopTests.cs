@@ -40,7 +40,7 @@ public class ShopTests
 		Assert.Null(inv.MainInventory[0]);
 		Assert.Equal(credits + items[0].getValue(), inv.GetCredits());
 
-		ScreenTests.Click("Click here to buy back");
+		Play.Choose("Click here to buy back");
 		Assert.NotNull(Play.Shown("Buy Back"));
 		Play.Run("rclick " + ScreenTests.Slots(store.getName())[0]);
 		Assert.Same(items[0], inv.MainInventory[0]);

@@ -44,14 +44,14 @@ namespace UnityEngine
 
 		public static Collider[] OverlapSphere(Vector3 position, float radius) { return All().Where(c => c.Contains(position, radius)).ToArray(); }
 
-		// After the fixed step: OnTriggerEnter to both sides when a collider of another object tree first overlaps a trigger.
+		// After the fixed step: OnTriggerEnter to both sides when a collider outside the trigger's own branch first overlaps it.
 		internal static void Step()
 		{
 			List<Collider> all = All();
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			foreach (Collider t in all.Where(c => c.isTrigger))
 				foreach (Collider o in all)
-					if (o.transform.root != t.transform.root && !(o.isTrigger && now.Contains((o, t))) && !Ignored(t, o) && t.Overlaps(o))
+					if (!o.transform.IsChildOf(t.transform) && !t.transform.IsChildOf(o.transform) && !(o.isTrigger && now.Contains((o, t))) && !Ignored(t, o) && t.Overlaps(o))
 					{
 						now.Add((t, o));
 						if (!touching.Contains((t, o)))
