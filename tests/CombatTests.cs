@@ -268,11 +268,11 @@ public class CombatTests
 	public void KilledEnemiesSometimesDropHealth()
 	{
 		Play.Game();
-		for (int i = 0; i < 30; i++)
+		for (int i = 0; i < 90; i++)
 			Enemy(0, 3 * i, 40, 10, Color.red).DieNoXP();
 		Play.Run("seconds 2.1");
 		Assert.Empty(Object.FindObjectsOfType(typeof(EnemyAI)));
-		Assert.InRange(Count("Health Powerup(Clone)"), 1, 6);
+		Assert.InRange(Count("Health Powerup(Clone)"), 1, 15);
 	}
 
 	[Fact]

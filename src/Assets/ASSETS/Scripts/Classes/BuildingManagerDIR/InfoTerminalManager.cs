@@ -24,6 +24,7 @@ public class InfoTerminalManager : MonoBehaviour
 			_parentBuilding = ((BuildingManager)((Component)((Component)transform.parent).GetComponent(typeof(BuildingManager))));
 		}
 		GenerateText();
+		InvokeRepeating("UpdateScreen", 0, 0.1f);
 	}
 	public virtual void UpdateScreen()
 	{
