@@ -83,6 +83,7 @@ public class CombatTests
 		Play.Game();
 		EnemyAI near = Enemy(0, 0, 4, 9, Color.red), far = Enemy(0, 0, 8, 9, Color.red);
 		near.enabled = far.enabled = false;
+		Inv.Equipment[0].addAffix(Affix.Accuracy, 8); // no random spread: a shot a little high passes over both
 		Play.Run("press Fire1", "seconds 0.5");
 		Assert.True(near.GetCurrentHealth() < 9);
 		Assert.Equal(9, far.GetCurrentHealth());
@@ -258,9 +259,15 @@ public class CombatTests
 		EnemyAI spitter = Enemy(0, 8, 0, 40, Color.red);
 		spitter.enabled = false;
 		EnemyAffixManager.instance.SetupAffix(EnemyAffixes.AcidSpitter, spitter.gameObject);
-		Play.Run("seconds 1");
+		for (int i = 0; i < 50 && !GameObject.Find("AcidPool(Clone)"); i++)
+			Play.Run("frames 1");
 		Assert.Equal(1, Count("AcidPool(Clone)"));
-		Play.Run("seconds 1");
+		// it lands up to 4 off the player on each axis, maybe out of reach: stand in it
+		Vector3 pool = GameObject.Find("AcidPool(Clone)").transform.position;
+		Assert.InRange(pool.x, -4, 4);
+		Assert.InRange(pool.z, -4, 4);
+		Play.Player.transform.position = new Vector3(pool.x, 1, pool.z);
+		Play.Run("seconds 1.2");
 		Assert.Equal(80, Inv.GetHealth());
 	}
 

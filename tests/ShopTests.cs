@@ -21,17 +21,17 @@ public class ShopTests
 	{
 		Play.Game();
 		InventoryControl inv = Play.Inventory;
-		inv.AddCredits(995);
 		StoreBuilding store = EnterStore();
 		Assert.Equal(GameState.Shopping, GameStateMachine.instance.getstate());
 		List<string> stock = ScreenTests.Slots(store.getName()), mine = ScreenTests.Slots("Deck");
 		Item[] items = store.getInventory().Take(3).ToArray();
+		inv.AddCredits(995 + items.Sum(i => i.getValue()));
 
 		// Drag, right click and shift click buy.
 		Play.Run("drag " + stock[0] + " " + mine[9], "rclick " + stock[1], "shiftclick " + stock[2], "frames 1");
 		Assert.Equal(items, inv.MainInventory.Take(3));
 		Assert.Equal(new Item[3], store.getInventory().Take(3));
-		int credits = 1000 - items.Sum(i => i.getValue());
+		int credits = 1000;
 		Assert.Equal(credits, inv.GetCredits());
 		Assert.NotNull(Play.Shown("Bitcreds: " + credits));
 

@@ -153,9 +153,9 @@ public class StartTests
 		foreach (BuildingManager b in buildings.Where(b => !(b is TutorialBuilding)))
 		{
 			Assert.False(string.IsNullOrEmpty(b.getName()));
-			bool server = !(b is StoreBuilding || b is EndBuildingManager);
+			bool server = b.GetType() == typeof(BuildingManager), jump = b is JumpBuildingManager;
 			Assert.Equal(server, b.GetComponentInChildren(typeof(InfoTerminalManager)) != null);
-			Assert.InRange(b.getLootLevel(), server ? 1 : 350, server ? 450 : 500);
+			Assert.InRange(b.getLootLevel(), server ? 1 : jump ? 50 : 350, server ? 450 : jump ? 50 : 500);
 		}
 
 		// walking east onto the next terrain lays out the column beyond it, with its buildings
