@@ -1,4 +1,4 @@
-// The example's commands: typed stand-ins for the keyboard, the mouse, walking and the 3D view.
+// The example's commands: typed stand-ins for the keyboard, the mouse, walking, the 3D view and the speakers.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -33,10 +33,13 @@ public static class Commands
 			case "rclick": Click("Fire2", w, null); break;
 			case "shiftclick": Click("Fire1", w, "LeftShift"); break;
 			case "drag": Drag(F(w[1]), F(w[2]), F(w[3]), F(w[4])); break;
+			case "look": Look(F(w[1]), F(w[2])); break;
+			case "wheel": Input.SetMousePosition(F(w[1]), F(w[2])); Input.MoveMouse(0, 0, F(w[3])); Frames(1); break;
 			case "goto": Goto(F(w[1]), F(w[2])); break;
 			case "aim": Aim(new Vector3(F(w[1]), F(w[2]), F(w[3]))); break;
 			case "gui": Host.Output(GUI.Dump().TrimEnd('\n')); break;
 			case "world": World(); break;
+			case "sounds": Sounds(); break;
 			default: Host.Output("Unknown command: " + line); break;
 		}
 	}
@@ -59,7 +62,7 @@ public static class Commands
 			name = button;
 		else if (name.Length == 1 || Enum.IsDefined(typeof(KeyCode), name))
 		{
-			if (held && name.Length == 1) Host.Output("No button for key " + name);
+			if (held && name.Length == 1 && "WASD".IndexOf(name) < 0) Host.Output("No button for key " + name);
 			return;
 		}
 		Input.SetButton(name, held);
@@ -92,6 +95,16 @@ public static class Commands
 		Frames(1);
 	}
 
+	// The clips played since the last time, in order, each with its volume; repeats of one clip at one volume on its first line.
+	static void Sounds()
+	{
+		var played = AudioSource.Played.Select((clip, i) => clip.name + " at " + AudioSource.PlayedVolumes[i].ToString("0.##", CultureInfo.InvariantCulture));
+		foreach (var group in played.GroupBy(sound => sound))
+			Host.Output(group.Key + (group.Count() > 1 ? " x" + group.Count() : ""));
+		AudioSource.Played.Clear();
+		AudioSource.PlayedVolumes.Clear();
+	}
+
 	static GameObject Player() { return GameObject.Find("Player"); }
 
 	// Puts the player at (x, z), standing on the ground.
@@ -113,6 +126,14 @@ public static class Commands
 		player.rotation = Quaternion.Euler(0, yaw, 0);
 		cam.localRotation = Quaternion.Euler(pitch, 0, 0);
 		Host.Output("Aiming from " + cam.position + " along " + cam.forward);
+	}
+
+	// Moves the mouse by (dx right, dy up) for one frame without moving the pointer; the game turns the view.
+	static void Look(float dx, float dy)
+	{
+		Input.MoveMouse(dx, dy, 0);
+		Frames(1);
+		Host.Output("Looking along " + Camera.main.transform.forward);
 	}
 
 	// The scene's categories, whose children are the world's things.

@@ -272,7 +272,7 @@ public static class Scenes
 			Child(child, affix).AddComponent<MeshRenderer>();
 		if (hitBox != null)
 		{
-			Cube(hitBox, affix, 0, 1.2f, 0, 0.5f, 0.5f, 0.5f);
+			Cube(hitBox, affix, 0, 1.2f, 0, 0.5f, 0.5f, 0.5f).AddComponent<PassDamageUp>();
 			affix.AddComponent<HealthManager>();
 		}
 		affix.AddComponent<T>();

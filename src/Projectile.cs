@@ -87,9 +87,9 @@ public class Projectile : MonoBehaviour
 			if (_pierced.Contains(hit.collider) || (bool)hit.collider.GetComponent(typeof(Projectile)) || ((bool)_damage.Originator && hit.transform.IsChildOf(_damage.Originator)))
 				continue;
 			
-			hit.transform.SendMessageUpwards("TakeDamage", packet, SendMessageOptions.DontRequireReceiver);
+			hit.transform.SendMessage("TakeDamage", packet, SendMessageOptions.DontRequireReceiver);
 			if (_knockback > 0)
-				hit.transform.SendMessageUpwards("AddImpact", new ImpactPacket(direction, _knockback, _damage.Originator), SendMessageOptions.DontRequireReceiver);
+				hit.transform.SendMessage("AddImpact", new ImpactPacket(direction, _knockback, _damage.Originator), SendMessageOptions.DontRequireReceiver);
 			
 			if (Random.value * 100 >= _chanceToPierce)
 				return true;

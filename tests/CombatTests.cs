@@ -173,6 +173,12 @@ public class CombatTests
 		spider.SendMessage("DieNoXP");
 		Play.Run("seconds 3");
 		Assert.Equal(60, Inv.GetRAM());
+
+		// walking for 2 s, then sprinting
+		Play.Run("goto 0 -20", "hold W", "seconds 2", "release W", "frames 1");
+		Assert.InRange(Play.Player.transform.position.z, -8.5f, -7.5f);
+		Play.Run("goto 0 -20", "hold LeftShift", "hold W", "seconds 2", "release W", "release LeftShift", "frames 1");
+		Assert.InRange(Play.Player.transform.position.z, -2.5f, -1.5f);
 	}
 
 	[Fact]
@@ -250,6 +256,11 @@ public class CombatTests
 		Assert.Equal(0, Count("Mine(Clone)"));
 		Assert.Equal(60, Inv.GetHealth());
 		Assert.Equal(40, friend.GetCurrentHealth());
+
+		// shots on the affix's hit box wear it down, not its bearer
+		Play.Run("goto 10 2", "aim 10 3.1 10", "hold Fire1", "seconds 3", "release Fire1");
+		Assert.Equal(0, Count("Minelayer(Clone)"));
+		Assert.Equal(40, layer.GetCurrentHealth());
 	}
 
 	[Fact]

@@ -95,9 +95,13 @@ public class HudTests
 		Play.Game();
 		Assert.NotNull(Play.Shown("All around you are servers"));
 		Assert.False(Drawn("Button", "x"));
+		Play.Inventory.AddXP(60);
 		Play.Run("press Escape");
 		Play.Choose("x");
 		Assert.Null(Play.Shown("All around you are servers"));
+		Assert.NotNull(Play.Shown("Congratulations!"));
+		Play.Choose("x");
+		Assert.Null(Play.Shown("Congratulations!"));
 		Play.Choose("Resume");
 		Play.Run("aim 0 2 15", "seconds 1");
 		Assert.Null(Play.Shown("Protip"));

@@ -30,6 +30,11 @@ public class ScreenTests
 		Play.Run("press I");
 		Assert.Equal(GameState.Inventory, GameStateMachine.instance.getstate());
 		Assert.True(Label("CritChance: 0"));
+		Assert.False(Label("LootFind: 0"));
+		Rect stats = GUI.Drawn.Find(e => e.Text == "CritChance: 0").Rect;
+		Play.Run("wheel " + stats.x + " " + stats.y + " 100");
+		Assert.True(Label("LootFind: 0"));
+		Assert.False(Label("WeaponDamageFlat: 0"));
 		List<string> slots = Slots("Deck");
 		Assert.Equal(9 + 45, slots.Count);
 

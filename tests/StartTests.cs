@@ -76,7 +76,8 @@ public class StartTests
 		Play.Choose("New Game");
 		Assert.Equal(0, AudioSource.PlayedVolumes.Last());
 		Play.Run("seconds 1");
-		Assert.Equal(25, ((MouseLook)Play.Player.GetComponent(typeof(MouseLook))).sensitivityX);
+		Play.Run("look 2 0");
+		Assert.Equal(50, Play.Player.transform.rotation.eulerAngles.y, 1);
 		Assert.Equal(1050, Camera().farClipPlane);
 		Assert.Equal(90, Camera().fieldOfView);
 		Play.Run("press Escape");
@@ -92,11 +93,13 @@ public class StartTests
 	public void TheGameHonoursTheOptionToggles()
 	{
 		Play.Start();
-		Play.Choose("Options", "Skip Tutorial", "Hardcore", "Display Hints", "God Mode", "Godbreaker", "Spawn Buildings", "Return");
+		Play.Choose("Options", "Invert Mouse Vertical", "Skip Tutorial", "Hardcore", "Display Hints", "God Mode", "Godbreaker", "Spawn Buildings", "Return");
 		Play.Choose("New Game");
 		Play.Run("seconds 1");
 		Assert.Null(Play.Shown("Now jack in"));
 		Assert.Null(Play.Shown("Protip"));
+		Play.Run("look 0 1");
+		Assert.Equal(10, Camera().transform.localRotation.eulerAngles.x, 1);
 		Assert.Equal("Godbreaker", Play.Inventory.Equipment[1].getName());
 		Assert.Empty(Object.FindObjectsOfType(typeof(BuildingManager)).Where(b => b.GetType() == typeof(BuildingManager)));
 		Play.Inventory.TakeDamage(new DamagePacket(50, null));
@@ -124,6 +127,8 @@ public class StartTests
 	public void MusicFollowsTheMenuAndTheGame()
 	{
 		Play.Start();
+		Play.Run("sounds");
+		Assert.True(Play.Logged("Menu Music at 1"));
 		AudioSource music = MusicPlayer.instance.audio;
 		Assert.Equal("Menu Music", music.clip.name);
 		Assert.True(music.loop);
@@ -132,6 +137,9 @@ public class StartTests
 		Play.Run("seconds 1");
 		Assert.Same(music, MusicPlayer.instance.audio);
 		Assert.Equal("Game Music 1", music.clip.name);
+		Play.Run("sounds");
+		Assert.True(Play.Logged("Game Music 1 at 1"));
+		Assert.True(Play.Logged("Footstep"));
 		Play.Run("press Escape");
 		Play.Choose("Quit", "Yes");
 		Assert.Equal("Menu Music", music.clip.name);

@@ -2,8 +2,9 @@
 using System;
 using UnityEngine;
 
-// Moves the player's CharacterController each physics step: gravity pulls it down to the ground,
-// and a velocity set from outside (a jump) carries it until it lands. Walking speeds are kept for whoever walks it.
+// Moves the player's CharacterController each physics step: it walks along its facing from the Horizontal and Vertical
+// axes at the max speeds while canControl is set, gravity pulls it down to the ground, and an upward velocity set
+// from outside (a jump) carries it until it lands.
 [RequireComponent(typeof(CharacterController))]
 public class CharacterMotor : MonoBehaviour
 {
@@ -21,6 +22,12 @@ public class CharacterMotor : MonoBehaviour
 	void FixedUpdate()
 	{
 		Vector3 velocity = movement.velocity;
+		Vector3 walk = canControl ? new Vector3(Input.GetAxis("Horizontal"), 0, Input.GetAxis("Vertical")) : Vector3.zero;
+		if (walk.magnitude > 1)
+			walk = walk.normalized;
+		walk = transform.TransformDirection(new Vector3(walk.x * movement.maxSidewaysSpeed, 0, walk.z * (walk.z > 0 ? movement.maxForwardSpeed : movement.maxBackwardsSpeed)));
+		velocity.x = walk.x;
+		velocity.z = walk.z;
 		if (grounded)
 			velocity.y = Mathf.Min(0, velocity.y) - movement.gravity * Time.deltaTime;
 		else

@@ -8,4 +8,19 @@ public class MouseLook : MonoBehaviour
 	public RotationAxes axes = RotationAxes.MouseXAndY;
 	public float sensitivityX = 15F;
 	public float sensitivityY = 15F;
+	public float minimumY = -60F;
+	public float maximumY = 60F;
+
+	// Each frame while enabled, by this frame's Mouse X and Mouse Y times the sensitivity, from where it faces now.
+	void Update()
+	{
+		if (axes != RotationAxes.MouseY)
+			transform.Rotate(0, Input.GetAxis("Mouse X") * sensitivityX, 0);
+		if (axes != RotationAxes.MouseX)
+		{
+			float x = transform.localRotation.eulerAngles.x, y = transform.localRotation.eulerAngles.y;
+			float up = Mathf.Clamp((x > 180 ? 360 - x : -x) + Input.GetAxis("Mouse Y") * sensitivityY, minimumY, maximumY);
+			transform.localRotation = Quaternion.Euler(-up, y, 0);
+		}
+	}
 }

@@ -38,6 +38,9 @@ namespace UnityEngine
 		static Vector2 offset;
 		static Rect clip = new Rect(0, 0, 100000, 100000);
 		static Stack<(Vector2, Rect)> frames = new Stack<(Vector2, Rect)>();
+		// Scroll views open now (screen rects), and how tall the content of each was when last laid out.
+		static Stack<Rect> views = new Stack<Rect>();
+		static Dictionary<Rect, float> contents = new Dictionary<Rect, float>();
 
 		// Runs every OnGUI once, in the engine's order (GUI.depth is kept but not sorted on: no screen needs it).
 		public static void DoFrame(List<Action> onGuiCalls)
@@ -93,6 +96,7 @@ namespace UnityEngine
 			offset = Vector2.zero;
 			clip = new Rect(0, 0, Screen.width, Screen.height);
 			frames.Clear();
+			views.Clear();
 			GUILayout.Begin();
 		}
 
@@ -100,6 +104,7 @@ namespace UnityEngine
 		{
 			Drawn.Clear();
 			hasHot = false;
+			contents.Clear();
 			defaultSkin = new GUISkin();
 			current = null;
 			tooltip = "";
@@ -151,7 +156,11 @@ namespace UnityEngine
 				hasCandidate = true;
 				candidate = e.Rect;
 			}
-			return up && hasHot && hot.Equals(e.Rect) && hit;
+			if (!up || !hasHot || !hot.Equals(e.Rect) || !hit)
+				return false;
+			// The first control that takes the release uses it up.
+			hasHot = false;
+			return true;
 		}
 
 		internal static bool Toggle(Rect r, bool value, GUIContent c)
@@ -168,11 +177,11 @@ namespace UnityEngine
 		internal static float Slider(Rect r, float value, float min, float max)
 		{
 			Element e = Add("Slider", r, new GUIContent());
-			Click(e);
 			if (e == null)
 				return value;
 			if (hasHot && hot.Equals(e.Rect) && !down && (held || up))
 				value = min + (max - min) * Math.Clamp((mouse.x - e.Rect.x) / e.Rect.width, 0f, 1f);
+			Click(e);
 			e.Value = value.ToString("0.##", CultureInfo.InvariantCulture);
 			return value;
 		}
@@ -184,6 +193,24 @@ namespace UnityEngine
 			float x = Math.Max(r.x, clip.x), y = Math.Max(r.y, clip.y);
 			clip = new Rect(x, y, Math.Max(0, Math.Min(r.x + r.width, clip.x + clip.width) - x), Math.Max(0, Math.Min(r.y + r.height, clip.y + clip.height) - y));
 			offset = new Vector2(r.x - scroll.x, r.y - scroll.y);
+		}
+
+		// The wheel over a scroll view moves it down by its turn, within the content; the new position goes back to the caller.
+		internal static Vector2 BeginScrollView(Rect r, Vector2 scroll)
+		{
+			Rect view = new Rect(r.x + offset.x, r.y + offset.y, r.width, r.height);
+			float wheel = Input.GetAxis("Mouse ScrollWheel"), content;
+			if (wheel != 0 && Hit(view) && contents.TryGetValue(view, out content))
+				scroll.y = Math.Clamp(scroll.y + wheel, 0, Math.Max(0, content - r.height));
+			Push(r, scroll);
+			views.Push(view);
+			return scroll;
+		}
+
+		internal static void EndScrollView(float content)
+		{
+			contents[views.Pop()] = content;
+			EndGroup();
 		}
 
 		// Windows lie on the screen, outside any group; their contents are local to them.

@@ -101,12 +101,12 @@ namespace UnityEngine
 		{
 			Group p = groups.Peek();
 			Rect r = Place(Option(options, false, p.width > 0 ? p.width : 200), Option(options, true, 200));
-			GUI.Push(r, scrollPosition);
+			scrollPosition = GUI.BeginScrollView(r, scrollPosition);
 			groups.Push(new Group { width = r.width });
 			return scrollPosition;
 		}
 
-		public static void EndScrollView() { EndArea(); }
+		public static void EndScrollView() { GUI.EndScrollView(Math.Max(0, groups.Pop().used - Gap)); }
 
 		// Calls the window function at once and fits the window to what it laid out.
 		public static Rect Window(int id, Rect screenRect, GUI.WindowFunction func, string text, params GUILayoutOption[] options)
