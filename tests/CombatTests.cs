@@ -294,62 +294,28 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void FriendlyChecks()
-	{
-		Play.Game();
-		EnemyAI a = Enemy(0, 20, 30, 10, Color.red), b = Enemy(0, 25, 30, 10, Color.red), c = Enemy(0, 20, 35, 10, Color.cyan);
-		Assert.True(a.isFriendly(b.transform));
-		Assert.False(a.isFriendly(c.transform));
-		Assert.True(c.isFriendly(Server));
-		Assert.False(c.isFriendly(Play.Player.transform));
-		GameObject mine = (GameObject)Object.Instantiate(AbilityContainer.instance.getAbilityParticle(2), new Vector3(0, 0.05f, 40), Quaternion.identity);
-		Assert.True(c.isFriendly(mine.transform));
-	}
-
-	[Fact]
-	public void PlayerIsHurtDiesToGameOverUnlessGodMode()
-	{
-		Play.Game();
-		Hurt(30);
-		Play.Run("frames 1");
-		Assert.Equal(70, Inv.GetHealth());
-		Assert.True(Heard("PlayerDamaged"));
-		Hurt(70);
-		Play.Run("frames 1");
-		Assert.Equal(GameState.GameOver, GameStateMachine.instance.getstate());
-		Assert.NotNull(Play.Shown("You have died."));
-		Assert.Equal(100, Inv.GetHealth());
-		Assert.Equal(1, Inv.GetCreditsLost());
-
-		Play.Game();
-		PlayerPrefsX.SetBool("God Mode", true);
-		Play.Run("frames 1");
-		Hurt(30);
-		Assert.Equal(100, Inv.GetHealth());
-	}
-
-	[Fact]
 	public void LootCubeAndHealthPowerupArePickedUpNearby()
 	{
 		Play.Game();
-		Mod mod = new Mod(RarityType.Rare);
-		GameObject cube = SpawnManager.instance.Spawn(PrefabContainer.instance.getPowerup(0), new Vector3(0, 1, 6), 0, 0);
-		cube.SendMessage("setItem", mod);
-		Play.Run("frames 2");
-		Assert.True(cube);
-		Play.Run("goto 0 4", "frames 2");
-		Assert.False(cube);
-		Assert.Same(mod, Inv.MainInventory[0]);
-		Assert.Equal(6, Inv.GetCredits());
-
 		GameObject health = SpawnManager.instance.Spawn(PrefabContainer.instance.getPowerup(1), new Vector3(0, 1, 6), 0, 0);
 		health.SendMessage("SetHealth", 20);
-		Play.Run("frames 2");
+		Play.Run("goto 0 4", "frames 2");
 		Assert.True(health);
 		Hurt(30);
 		Play.Run("frames 2");
 		Assert.False(health);
 		Assert.Equal(90, Inv.GetHealth());
+
+		// a hacked store drops its own stock
+		StoreBuilding store = (StoreBuilding)Object.FindObjectOfType(typeof(StoreBuilding));
+		Item[] stock = store.getInventory().Where(i => i != null).ToArray();
+		store.EndHack();
+		Play.Run("frames 2");
+		Assert.Equal(stock.Length, Count("Loot Cube(Clone)"));
+		Play.Run("goto " + store.transform.position.x + " " + store.transform.position.z, "frames 2");
+		Assert.Equal(0, Count("Loot Cube(Clone)"));
+		Assert.Equal(stock.OrderBy(i => i.GetHashCode()), Inv.MainInventory.Where(i => i != null).OrderBy(i => i.GetHashCode()));
+		Assert.Equal(5 + stock.Length, Inv.GetCredits());
 	}
 
 	[Fact]

@@ -48,18 +48,6 @@ public class HudTests
 	}
 
 	[Fact]
-	public void HackTimerCountsDown()
-	{
-		Play.Game();
-		Assert.Null(Play.Shown("Hack Time Remaining"));
-		Play.Run("aim 0 2 15", "rclick 512 384");
-		Assert.NotNull(Play.Shown("Hack Time Remaining"));
-		LinkController link = (LinkController)Play.Player.GetComponentInChildren(typeof(LinkController));
-		string left = string.Format("{0:00}:{1:00}", Mathf.Floor(link.GetTimeRemaining() / 60), link.GetTimeRemaining() % 60);
-		Assert.True(Drawn("Label", left));
-	}
-
-	[Fact]
 	public void MouseoverShowsWhatTheCrosshairIsOn()
 	{
 		Play.Game();

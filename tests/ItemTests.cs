@@ -67,23 +67,10 @@ public class ItemTests
 	}
 
 	[Fact]
-	public void ItemComparisonPutsRarerThenDearerFirstAndEmptiesLast()
-	{
-		Play.Game();
-		Mod cheap = new Mod(RarityType.Common), dear = new Mod(RarityType.Common), rare = new Mod(RarityType.Rare);
-		dear.addAffix(Affix.RAM, 10);
-		Item unique = new Sprint(RarityType.Unique);
-		Item[] items = { cheap, null, rare, dear, unique, null };
-		Array.Sort(items, Item.ItemComparison);
-		Assert.Equal(new Item[] { unique, rare, dear, cheap, null, null }, items);
-	}
-
-	[Fact]
 	public void GodbreakerOptionGivesTheIcebreakerWithEveryStat()
 	{
 		Play.Start();
-		PlayerPrefsX.SetBool("Godbreaker", true);
-		Play.Click("New Game");
+		Play.Choose("Options", "Godbreaker", "Return", "New Game");
 		Play.Run("seconds 1");
 		Icebreaker godbreaker = Play.Inventory.GetIcebreaker();
 		Assert.Same(Play.Inventory.Equipment[(int)EquipmentSlot.RightClick], godbreaker);

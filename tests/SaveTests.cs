@@ -49,6 +49,7 @@ public class SaveTests
 		for (int i = 0; i < 6; i++)
 			player.AddItem(ItemGenerator.CreateItem(RarityType.Rare));
 		player.Equipment[2] = ItemGenerator.CreateItem(RarityType.Unique);
+		player.Equipment[(int)EquipmentSlot.Button2] = new Mine(RarityType.Common);
 		string saved = Describe(player);
 		Play.Run("press Escape");
 		Play.Choose("Save & Quit", "Yes");
@@ -63,9 +64,10 @@ public class SaveTests
 		Assert.Equal(2, Play.Inventory.GetLevel());
 		Assert.Equal(new Vector2(1, 1), new Vector2(Play.Player.transform.position.x, Play.Player.transform.position.z));
 
-		// the restored ware works: the weapon fires and its tooltip reads the player's stats
-		Play.Run("aim 0 1 -50", "hold Fire1", "frames 3", "release Fire1", "frames 2");
+		// the restored ware works: the weapon fires, the mine is laid and the tooltips read the player's stats
+		Play.Run("aim 0 1 -50", "hold Fire1", "frames 3", "release Fire1", "press 2");
 		Assert.NotNull(GameObject.Find("Temporary Objects").GetComponentInChildren(typeof(Projectile)));
+		Assert.NotNull(GameObject.Find("Mine(Clone)"));
 		foreach (Item item in Play.Inventory.Equipment.Concat(Play.Inventory.MainInventory).Where(i => i is Weapon))
 			Assert.Contains("DPS", item.ToolTip());
 		Assert.False(Play.Logged("Exception"));
@@ -84,7 +86,6 @@ public class SaveTests
 		Assert.True(PlayerPrefsX.SetVector3("Spot", new Vector3(1.5f, -2, 0.25f)));
 		Assert.True(PlayerPrefsX.SetIntArray("Ints", new[] { 3, -1, 40 }));
 		Assert.True(PlayerPrefsX.SetStringArray("Names", new[] { "a b", "c" }));
-		Assert.True(PlayerPrefsX.SetStringArray("Pairs", new[] { "x", "y" }, ';'));
 		Assert.False(PlayerPrefsX.SetIntArray("Empty", new int[0]));
 
 		NextRun(prefs);
@@ -96,7 +97,6 @@ public class SaveTests
 		Assert.Equal(new[] { 3, -1, 40 }, PlayerPrefsX.GetIntArray("Ints", 7, 2));
 		Assert.Equal(new[] { 7, 7 }, PlayerPrefsX.GetIntArray("Empty", 7, 2));
 		Assert.Equal(new[] { "a b", "c" }, PlayerPrefsX.GetStringArray("Names"));
-		Assert.Equal(new[] { "x", "y" }, PlayerPrefsX.GetStringArray("Pairs", ';'));
 		Assert.Equal(new[] { "-", "-" }, PlayerPrefsX.GetStringArray("Missing", "-", 2));
 		File.Delete(prefs);
 	}

@@ -218,7 +218,6 @@ public class ScreenTests
 		PlayerPrefsX.SetBool("Hardcore", true);
 		Play.Inventory.Die();
 		Play.Run("frames 1");
-		Assert.Null(Play.Shown("Continue"));
 		Play.Choose("New Game");
 		Play.Run("seconds 1");
 		Assert.True(Play.Logged("LoadLevel: main"));

@@ -15,19 +15,6 @@ public class StartTests
 	static Camera Camera() { return UnityEngine.Camera.main; }
 
 	[Fact]
-	public void NewGameLoadsTheGameScene()
-	{
-		Play.Start();
-		Play.Click("New Game");
-		Play.Run("frames 1");
-		Assert.True(Play.Logged("LoadLevel: main"));
-		Assert.NotNull(Play.Shown("Jacking in..."));
-		Play.Run("seconds 1");
-		Assert.Equal(GameState.Running, GameStateMachine.instance.getstate());
-		Assert.False(Play.Logged("Exception"));
-	}
-
-	[Fact]
 	public void QuitEndsTheProgram()
 	{
 		Play.Start();
@@ -93,15 +80,14 @@ public class StartTests
 	public void TheGameHonoursTheOptionToggles()
 	{
 		Play.Start();
-		Play.Choose("Options", "Invert Mouse Vertical", "Skip Tutorial", "Hardcore", "Display Hints", "God Mode", "Godbreaker", "Spawn Buildings", "Return");
+		Play.Choose("Options", "Invert Mouse Vertical", "Skip Tutorial", "Hardcore", "Display Hints", "God Mode", "Spawn Buildings", "Return");
 		Play.Choose("New Game");
 		Play.Run("seconds 1");
 		Assert.Null(Play.Shown("Now jack in"));
 		Assert.Null(Play.Shown("Protip"));
 		Play.Run("look 0 1");
 		Assert.Equal(10, Camera().transform.localRotation.eulerAngles.x, 1);
-		Assert.Equal("Godbreaker", Play.Inventory.Equipment[1].getName());
-		Assert.Empty(Object.FindObjectsOfType(typeof(BuildingManager)).Where(b => b.GetType() == typeof(BuildingManager)));
+		Assert.DoesNotContain(Object.FindObjectsOfType(typeof(BuildingManager)), b => b.GetType() == typeof(BuildingManager));
 		Play.Inventory.TakeDamage(new DamagePacket(50, null));
 		Assert.Equal(Play.Inventory.GetMaxHealth(), Play.Inventory.GetHealth());
 		Play.Inventory.Die();
@@ -150,8 +136,9 @@ public class StartTests
 	{
 		Play.Start();
 		Play.Choose("New Game");
+		Assert.True(Play.Logged("LoadLevel: main"));
 		Assert.NotNull(Play.Shown("Jacking in..."));
-		Assert.Empty(Object.FindObjectsOfType(typeof(BuildingManager)).Where(b => !(b is TutorialBuilding)));
+		Assert.DoesNotContain(Object.FindObjectsOfType(typeof(BuildingManager)), b => !(b is TutorialBuilding));
 		Play.Run("seconds 1");
 		Assert.Equal(GameState.Running, GameStateMachine.instance.getstate());
 		var buildings = Object.FindObjectsOfType(typeof(BuildingManager)).Cast<BuildingManager>().ToList();

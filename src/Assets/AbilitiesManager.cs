@@ -6,15 +6,15 @@ using System;
 [SerializeAll]
 public class AbilitiesManager : MonoBehaviour
 {
-	private Ability[] Abilities = new Ability[Enum.GetValues(typeof(AbilitySlot)).Length];
+    private Ability[] Abilities = new Ability[Enum.GetValues(typeof(AbilitySlot)).Length];
 
-	public virtual Ability[] getAbilities()
-	{
-		return Abilities;
-	}
+    public virtual Ability[] getAbilities()
+    {
+        return Abilities;
+    }
 
-	public virtual Ability[] getEquippedAbilities()
-	{
-		return Abilities;
-	}
+    public virtual Ability[] getEquippedAbilities()
+    {
+        return Abilities;
+    }
 }

@@ -1,8 +1,8 @@
 public enum AbilitySlot
 {
-	One,
-	Two,
-	Three,
-	Four,
-	Five
+    One,
+    Two,
+    Three,
+    Four,
+    Five
 }

@@ -9,7 +9,6 @@ namespace UnityEngine
 		public static Event current { get; } = new Event();
 
 		public EventType type = EventType.Repaint;
-		public int button;
 		public bool shift;
 
 		// The mouse in the coordinates of the current window, group or area.

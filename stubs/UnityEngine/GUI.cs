@@ -57,10 +57,7 @@ namespace UnityEngine
 			for (int b = 2; b >= 0; b--)
 			{
 				if (Input.GetMouseButtonDown(b) || Input.GetMouseButtonUp(b))
-				{
 					e.type = Input.GetMouseButtonDown(b) ? EventType.MouseDown : EventType.MouseUp;
-					e.button = b;
-				}
 			}
 			if (down)
 				hasHot = false;

@@ -223,7 +223,6 @@ namespace UnityEngine
 		public float radius = 0.5f, height = 2;
 		public Vector3 center;
 		[NonSerialized] public bool isGrounded;
-		[NonSerialized] public Vector3 velocity;
 
 		public override Bounds bounds
 		{
@@ -239,7 +238,6 @@ namespace UnityEngine
 		{
 			if (!enabled)
 				return;
-			Vector3 start = transform.position;
 			Bounds reach = bounds;
 			reach.extents += new Vector3(Math.Abs(motion.x), Math.Abs(motion.y), Math.Abs(motion.z));
 			Collider[] solid = Physics.All().Where(c => !c.isTrigger && c != this && reach.Intersects(c.bounds) && !Physics.Ignored(this, c) && !c.transform.IsChildOf(transform)).ToArray();
@@ -255,7 +253,6 @@ namespace UnityEngine
 				transform.position += new Vector3(0, -bottom, 0);
 				isGrounded = true;
 			}
-			velocity = Time.deltaTime > 0 ? (transform.position - start) / Time.deltaTime : Vector3.zero;
 		}
 
 		// Moves by one axis of the motion unless that runs into a solid collider it was not already in.

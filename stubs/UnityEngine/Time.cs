@@ -48,7 +48,7 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None, Return, Escape, Space, F1, F2, F3, LeftShift, RightShift, KeypadPlus, KeypadMinus,
+		Escape, Space, F1, F2, F3, LeftShift, RightShift, KeypadPlus, KeypadMinus,
 		W, A, S, D, UpArrow, DownArrow, LeftArrow, RightArrow
 	}
 }

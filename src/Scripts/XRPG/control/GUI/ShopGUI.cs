@@ -64,7 +64,6 @@ public class ShopGUI : MonoBehaviour
 	// instancing for unity
 	public void Awake()
 	{
-		instance = this;
 		Player = GameObject.Find ("Player");
 		inventory = (InventoryControl) GameObject.FindWithTag ("Player").GetComponent ("InventoryControl");
 		AbilitiesManager = (AbilitiesManager) GameObject.Find ("Player").GetComponent ("AbilitiesManager");
