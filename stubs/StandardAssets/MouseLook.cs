@@ -8,10 +8,8 @@ public class MouseLook : MonoBehaviour
 	public RotationAxes axes = RotationAxes.MouseXAndY;
 	public float sensitivityX = 15F;
 	public float sensitivityY = 15F;
-	public float minimumY = -60F;
-	public float maximumY = 60F;
 
-	// Each frame while enabled, by this frame's Mouse X and Mouse Y times the sensitivity, from where it faces now.
+	// Each frame while enabled, by this frame's Mouse X and Mouse Y times the sensitivity, from where it faces now; up and down within 60 degrees.
 	void Update()
 	{
 		if (axes != RotationAxes.MouseY)
@@ -19,7 +17,7 @@ public class MouseLook : MonoBehaviour
 		if (axes != RotationAxes.MouseX)
 		{
 			float x = transform.localRotation.eulerAngles.x, y = transform.localRotation.eulerAngles.y;
-			float up = Mathf.Clamp((x > 180 ? 360 - x : -x) + Input.GetAxis("Mouse Y") * sensitivityY, minimumY, maximumY);
+			float up = Mathf.Clamp((x > 180 ? 360 - x : -x) + Input.GetAxis("Mouse Y") * sensitivityY, -60, 60);
 			transform.localRotation = Quaternion.Euler(-up, y, 0);
 		}
 	}
