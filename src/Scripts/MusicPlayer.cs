@@ -43,6 +43,8 @@ public class MusicPlayer : MonoBehaviour
 				PlayStandardGameMusic();
 			}
 		}
+		else
+			_gameStarted = false;
 	}
 	
 	virtual public void SetVolume()

@@ -10,7 +10,7 @@ public class segment1_testswap : MonoBehaviour
 
 	public void TrySwap()
 	{
-		if( Vector3.Distance( transform.position, slot.position ) == 1 )
+		if( Mathf.Abs( Vector3.Distance( transform.position, new Vector3( slot.position.x, transform.position.y, slot.position.z ) ) - 1 ) < 0.01f )
 		{
 			//Store x and z for both slots
 	       	xtemp = transform.position.x;

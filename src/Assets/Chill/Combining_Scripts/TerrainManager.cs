@@ -176,7 +176,7 @@ public class TerrainManager : MonoBehaviour
 	{
 		var lots = LotCreator.CreateLots(TerrainCenter);
 
-		for(int i=0; i<Mathf.Max(NumBuildings, lots.length); i++) {
+		for(int i=0; i<Mathf.Min(NumBuildings, lots.length); i++) {
 			if(i>=lots.length) {
 				continue;
 			}
@@ -204,7 +204,7 @@ public class TerrainManager : MonoBehaviour
 		var me = this;
 		var lots = LotCreator.CreateLots(TerrainCenter);
 
-		for(int i=0; i<Mathf.Max(NumBuildings, lots.length); i++) {
+		for(int i=0; i<Mathf.Min(NumBuildings, lots.length); i++) {
 			if(i>=lots.length) {
 				continue;
 			}

@@ -82,7 +82,7 @@ public class SoundManager : MonoBehaviour
 		var vol = Mathf.Clamp(source.volume, 0, 1);
 		source.loop = true;
 		source.volume = _soundVolume * vol;
-		source.PlayOneShot(clip, _soundVolume);
-		source.volume = vol;
+		source.clip = clip;
+		source.Play();
 	}
 }

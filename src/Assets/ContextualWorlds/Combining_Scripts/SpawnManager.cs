@@ -104,6 +104,7 @@ public class SpawnManager : MonoBehaviour {
 		}
 		
 		// Return null if we didn't find anything for whatever reason
+		Destroy(obj);
 		return null;
 	}
 	

@@ -8,7 +8,7 @@ public class FootstepHandler : MonoBehaviour
 	public float MaxPitch = 1f;
 	
 	public void OnFootstep() {
-		float pitch = Random.Range(2f, 3f);
+		float pitch = Random.Range(MinPitch, MaxPitch);
 		
 		SoundManager.Play(audio, FootStepSounds[Random.Range(0, FootStepSounds.Length)], pitch);
 	}
