@@ -8,14 +8,13 @@ public class Lasgun : Weapon
 	
 	private bool initialized;
 	
-	public Lasgun()
+	public Lasgun() : this(RarityType.Common)
 	{
 		if (initialized) {}
 		else
 		{
 			initialized = true;
 		}
-		new Lasgun(RarityType.Common);
 	}
 	
 	public Lasgun(RarityType rarity)

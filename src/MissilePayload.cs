@@ -4,9 +4,8 @@ using UnityEngine;
 [SerializeAll]
 public class MissilePayload : Payload
 {
-	public MissilePayload()
+	public MissilePayload() : this(RarityType.Common)
 	{
-		new MissilePayload(RarityType.Common);
 	}
 	
 	public MissilePayload(RarityType rarity) : base()

@@ -4,9 +4,8 @@ using UnityEngine;
 [SerializeAll]
 public class Mod : Item
 {
-	public Mod()
+	public Mod() : this(RarityType.Common)
 	{
-		new Mod(RarityType.Common);
 	}
 
 	public Mod(RarityType rarity)

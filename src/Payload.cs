@@ -13,7 +13,7 @@ public class Payload
 
 	private bool initialized;
 	
-	public Payload()
+	public Payload() : this(RarityType.Common)
 	{
 		if (initialized) {}
 		else
@@ -26,7 +26,6 @@ public class Payload
 			ramConsumed = 1;
 			initialized = true;
 		}
-		new Payload(RarityType.Common);
 	}
 
 	public Payload(RarityType rarity)

@@ -4,9 +4,8 @@ using UnityEngine;
 [SerializeAll]
 public class PlasmaBallPayload : Payload
 {
-	public PlasmaBallPayload()
+	public PlasmaBallPayload() : this(RarityType.Common)
 	{
-		new PlasmaBallPayload(RarityType.Common);
 	}
 	
 	public PlasmaBallPayload(RarityType rarity) : base()

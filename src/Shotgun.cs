@@ -4,9 +4,8 @@ using UnityEngine;
 [SerializeAll]
 public class Shotgun : Weapon
 {
-	public Shotgun()
+	public Shotgun() : this(RarityType.Common, new Payload())
 	{
-		new Shotgun(RarityType.Common, new Payload());
 	}
 		
 	public Shotgun(RarityType rarity, Payload payload)

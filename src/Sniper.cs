@@ -4,9 +4,8 @@ using UnityEngine;
 [SerializeAll]
 public class Sniper : Weapon
 {
-	public Sniper()
+	public Sniper() : this(RarityType.Common, new Payload())
 	{
-		new Sniper(RarityType.Common, new Payload());
 	}
 		
 	public Sniper(RarityType rarity, Payload payload)

@@ -337,12 +337,12 @@ public partial class EnemyAI : MonoBehaviour
 		if (((bool)(Originator)))
 		{
 			Originator.SendMessage("AddRAM", ramConsumed, SendMessageOptions.DontRequireReceiver);
-			Originator = ((Transform)(null));
 		}
 		if (!((bool)(Originator)) || !(Originator.CompareTag("Player")))
 		{
 			DropPowerup();
 		}
+		Originator = ((Transform)(null));
 		UnityEngine.Object.Destroy(((Component)(this)).gameObject);
 	}
 	

@@ -15,9 +15,8 @@ public class Weapon : Item
 	protected int _projectileCount = 1;
 	protected float _pitch = UnityEngine.Random.Range(0.75f, 1.25f);
 	
-	public Weapon()
+	public Weapon() : this(RarityType.Common, new Payload())
 	{
-		new Weapon(RarityType.Common, new Payload());
 	}
 	
 	public Weapon(RarityType rarity, Payload payload)

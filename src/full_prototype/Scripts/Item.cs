@@ -197,7 +197,7 @@ public class Item
 		for (var x = 0; x < NumAffixes; x++) {
 			var selIndex = Random.Range(0,AffixPool.length);
 			var rand = ((AffixAttribute)(AffixPool[selIndex]));
-			this.addAffix(rand.affix,Mathf.Round(Random.Range(rand.range.x, rand.range.y+1)));
+			this.addAffix(rand.affix,Mathf.Round(Random.Range((int)rand.range.x, (int)rand.range.y+1)));
 			}
 			this.DetermineValue();
 	}
