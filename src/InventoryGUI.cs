@@ -67,6 +67,7 @@ public class InventoryGUI : MonoBehaviour {
             if (Input.GetButtonDown("Menu") || Input.GetButtonDown("Inventory") || Input.GetButtonDown("Jump")) {
                 LeaveScreen();
             }else if(Input.GetButton("Talents")){
+                RestorePickedUpItem();
                 _delete = false;
                 GameStateMachine.instance.setstate_leveling();
             }
@@ -242,6 +243,7 @@ public class InventoryGUI : MonoBehaviour {
 
 				if (Input.GetMouseButtonDown(1) && PickedUpItem == null) {
 					PickedUpItem = inventory.PickUpEquippedItem(i);
+					ItemLastPosition = new ItemPosition(ItemOrigin.Equipment, i);
 					if (inventory.AddItem(PickedUpItem)) {
 						PickedUpItem = null;
 						SoundManager.Play(PrefabContainer.instance.getInventoryMoveSound());

@@ -63,6 +63,13 @@ public class ShopTests
 		Assert.Null(inv.MainInventory[0]);
 		Assert.Null(inv.Equipment[2]);
 		Assert.Equal(5, inv.GetCredits());
+
+		// Right click on a deck item with the inventory full leaves it in the deck.
+		Item equipped = inv.Equipment[0];
+		while (inv.AddItem(new Mod(RarityType.Common))) {}
+		Play.Run("rclick " + mine[0]);
+		Assert.NotNull(equipped);
+		Assert.Same(equipped, inv.Equipment[0]);
 	}
 
 	[Fact]

@@ -167,8 +167,10 @@ public class StartTests
 	public void EscapeMenuAsksBeforeLeavingAndQuitDoesNotSave()
 	{
 		Play.Game();
+		PlayerPrefs.SetInt("UI_Scale", 1);
 		Play.Run("press Escape");
 		Assert.Equal(GameState.EscapeMenu, GameStateMachine.instance.getstate());
+		Assert.Equal(80, Play.Shown("Resume").Rect.width);
 		Assert.Equal(0, Time.timeScale);
 		Play.Choose("Resume");
 		Assert.Equal(GameState.Running, GameStateMachine.instance.getstate());

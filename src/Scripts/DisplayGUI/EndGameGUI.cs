@@ -14,7 +14,7 @@ public class EndGameGUI : MonoBehaviour
 	private int button_height;
 	private int spacer;
 	
-	public EndGameGUI()
+	virtual public void Awake()
 	{
 		box_width = (int)(100 * UI_Scale);
 		box_height = (int)(100 * UI_Scale);

@@ -37,7 +37,7 @@ public class EscapeMenuGUI : MonoBehaviour{
 	
 	private string ReadMeText = "Readme";
 	
-	public EscapeMenuGUI()
+	virtual public void Awake()
 	{
 		//Set the default size of the menu
 		spacer = 10 * UI_Scale;
@@ -66,6 +66,9 @@ public class EscapeMenuGUI : MonoBehaviour{
 		if(GameStateMachine.instance.getstate() == GameState.EscapeMenu)
 		{
 			UI_Scale = PlayerPrefs.GetInt("UI_Scale", 2);
+			spacer = 10 * UI_Scale;
+			button_width = 80 * UI_Scale;
+			button_height = 20 * UI_Scale;
 			if(!skin) skin = PrefabContainer.instance.getSolidSkin();
 			if(skin) GUI.skin = skin;
 			GUI.backgroundColor = Color.cyan;

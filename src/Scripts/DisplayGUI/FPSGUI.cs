@@ -27,7 +27,7 @@ public class FPSGUI : MonoBehaviour
 	
 	private string _fpsText = string.Empty;
 	
-	public FPSGUI()
+	virtual public void Awake()
 	{
 		box_width = 110 * UI_Scale;
 		box_height = 40 * UI_Scale;

@@ -33,7 +33,7 @@ public class MouseoverGUI : MonoBehaviour
 	
 	Transform Player;
 
-	public MouseoverGUI()
+	public void Awake()
 	{
 		box_width = 120*UI_Scale;
 		box_height = 35*UI_Scale;

@@ -25,7 +25,7 @@ public class OptionsGUI : MonoBehaviour
 	private bool godBreaker;
 	private bool spawnBuildings;
 
-	public OptionsGUI()
+	public void Awake()
 	{
 		OPTIONS_WINDOW_ID = 2;
 		optionsWindowRect = new Rect(Screen.width*0.5f-200,Screen.height*0.5f-50,400,100);

@@ -8,7 +8,7 @@ public class ReadmeGUI : MonoBehaviour
 	private int WINDOW_ID;
 	private Rect windowRect;
 	
-	public ReadmeGUI()
+	public void Awake()
 	{
 		WINDOW_ID = 1;
 		windowRect = new Rect(Screen.width*0.5f-250,Screen.height*0.5f-200,500,100);

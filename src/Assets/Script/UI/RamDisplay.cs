@@ -71,6 +71,11 @@ public class RamDisplay : MonoBehaviour
         if (skin) GUI.skin = skin;
         GUI.backgroundColor = Color.cyan;
         UI_Scale = PlayerPrefs.GetInt("UI_Scale", 2);
+        box_width = 110 * UI_Scale;
+        box_height = 40 * UI_Scale;
+        spacer = 10 * UI_Scale;
+        bar_width = box_width - 2.5f * spacer;
+        bar_height = 15 * UI_Scale;
         GameState a = GameStateMachine.instance.getstate();
         if (a == GameState.Running)
         {

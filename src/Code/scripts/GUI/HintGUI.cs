@@ -104,7 +104,8 @@ public class HintGUI : MonoBehaviour
 				entry = RuntimeServices.Coerce(entry, typeof(Hint));
 			}
 			hint = ((Hint)(entry));
-			hint.timer = hint.timer + Time.deltaTime;
+			if (Event.current.type == EventType.Repaint)
+				hint.timer = hint.timer + Time.deltaTime;
 			if (!(hint.timer <= hint.timeout)) {
 				_hints.Remove(hint);
 				i--;

@@ -11,7 +11,7 @@ public class AboutGUI : MonoBehaviour
 	private int WINDOW_ID = 1;
 	private Rect windowRect;
 
-	public AboutGUI ()
+	public virtual void Awake ()
 	{
 		windowRect  = new Rect(Screen.width * 0.5f - 250, Screen.height * 0.5f - 200, 500, 100);
 	}

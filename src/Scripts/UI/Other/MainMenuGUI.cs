@@ -17,7 +17,7 @@ public class MainMenuGUI : MonoBehaviour
 	private int box_height;
 	private int spacer;
 
-	public MainMenuGUI ()
+	public virtual void Awake ()
 	{
 		box_width     = (int) (100 * UI_Scale);
 		box_height    = (int) (200 * UI_Scale);

@@ -327,6 +327,7 @@ public class ShopGUI : MonoBehaviour
 					if(PickedUpItem == null)
 					{
 						PickedUpItem = inventory.PickUpEquippedItem(i);
+						ItemLastPosition = new ItemPosition(ItemOrigin.Equipment, i);
 						
 						if (inventory.AddItem (PickedUpItem))
 						{
