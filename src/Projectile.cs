@@ -42,7 +42,8 @@ public class Projectile : MonoBehaviour
 			if (Time.time < _nextBurnTime)
 				return;
 			_nextBurnTime = Time.time + _lasgun.getCooldownFinal();
-			// a fresh packet each tick, since shields eat into the one they are given
+			// each tick burns anew what it pierced before, with a fresh packet, since shields eat into the one they are given
+			_pierced.Clear();
 			TryHit(transform.position, transform.forward, _range, new DamagePacket(_damage.Damage, _damage.Originator, _damage.Crit));
 			return;
 		}

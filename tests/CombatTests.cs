@@ -173,6 +173,15 @@ public class CombatTests
 		spider.SendMessage("DieNoXP");
 		Play.Run("seconds 3");
 		Assert.Equal(60, Inv.GetRAM());
+		// a minion drops no powerup when it dies
+		for (int i = 0; i < 30; i++)
+		{
+			EnemyAI ai = (EnemyAI)((GameObject)Object.Instantiate(PrefabContainer.instance.getSpiderEnemy(), new Vector3(40, 1, 40), Quaternion.identity)).GetComponent(typeof(EnemyAI));
+			ai.SetupMinion(Play.Player.transform, 10, Color.cyan, 0, 40, 1);
+			ai.SendMessage("DieNoXP");
+		}
+		Play.Run("seconds 3");
+		Assert.Null(Object.FindObjectOfType(typeof(HealthPowerup)));
 
 		// walking for 2 s, then sprinting
 		Play.Run("goto 0 -20", "hold W", "seconds 2", "release W", "frames 1");

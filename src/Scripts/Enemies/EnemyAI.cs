@@ -319,7 +319,7 @@ public partial class EnemyAI : MonoBehaviour
 		if (((bool)(Originator)))
 		{
 			Originator.SendMessage("AddRAM", ramConsumed, SendMessageOptions.DontRequireReceiver);
-			Originator = ((Transform)(null));
+			ramConsumed = 0;
 		}
 		Component[] affixes = GetComponentsInChildren(typeof(EnemyAffix));
 		foreach (EnemyAffix curAffix in affixes)

@@ -144,7 +144,7 @@ public partial class RangedEnemyAI : EnemyAI
 		if (((bool)(Originator)))
 		{
 			Originator.SendMessage("AddRAM", ramConsumed, SendMessageOptions.DontRequireReceiver);
-			Originator = ((Transform)(null));
+			ramConsumed = 0;
 		}
 		Component[] affixes = GetComponentsInChildren(typeof(EnemyAffix));
 		foreach (EnemyAffix curAffix in affixes)
