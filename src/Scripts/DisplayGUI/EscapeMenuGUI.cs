@@ -66,9 +66,7 @@ public class EscapeMenuGUI : MonoBehaviour{
 		if(GameStateMachine.instance.getstate() == GameState.EscapeMenu)
 		{
 			UI_Scale = PlayerPrefs.GetInt("UI_Scale", 2);
-			spacer = 10 * UI_Scale;
-			button_width = 80 * UI_Scale;
-			button_height = 20 * UI_Scale;
+			Awake();
 			if(!skin) skin = PrefabContainer.instance.getSolidSkin();
 			if(skin) GUI.skin = skin;
 			GUI.backgroundColor = Color.cyan;
