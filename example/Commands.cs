@@ -21,6 +21,7 @@ public static class Commands
 		if (w.Length == 0 || w[0].StartsWith("#"))
 			return;
 		string rest = string.Join(" ", w.Skip(1));
+		if ((w[0] == "goto" || w[0] == "aim" || w[0] == "world") && Player() == null) { Host.Output("No player here"); return; }
 		switch (w[0])
 		{
 			case "frames": Frames(int.Parse(w[1])); break;
