@@ -25,16 +25,15 @@ public class GameOverGUI : MonoBehaviour
 	
 	public GameOverGUI () {
 		UI_Scale = 2.0f;
-		
+	}
+	
+	public virtual void Awake()
+	{
 		box_width = (int)(100 * UI_Scale);
 		box_height = (int)(140 * UI_Scale);
 		button_width = (int)(80 * UI_Scale);
 		button_height = (int)(20 * UI_Scale);
 		spacer = (int)(10 * UI_Scale);
-	}
-	
-	public virtual void Awake()
-	{
 		inventory = ((InventoryControl)(GameObject.Find("Player").GetComponent("InventoryControl")));
 	}
 	
